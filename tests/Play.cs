@@ -1,4 +1,5 @@
 // Shared set-up for the tests: the levels as the example host builds them, played with its input.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -8,16 +9,21 @@ using Xunit;
 
 public static class Play
 {
-	/// <summary>Loads a level with a fixed seed and steps its first frame.</summary>
-	public static MasterControl Level(string level, int seed = 1)
+	/// <summary>Loads a level with a fixed seed, lets a test change it, and steps its first frame.</summary>
+	public static MasterControl Level(string level, Action<MasterControl> change = null)
 	{
-		Random.seed = seed;
+		UnityEngine.Random.seed = 1;
 		Host.Start();
 		Engine.Load(level);
+		Engine.events.Clear();
+		var master = Find<MasterControl>();
+		if (change != null)
+			change(master);
 		Host.Play("");
-		return Find<MasterControl>();
+		return master;
 	}
 
 	public static T Find<T>() { return Engine.objects.Select(o => o.GetComponent<T>()).First(c => c != null); }
 	public static List<GameObject> Named(string name) { return Engine.objects.Where(o => o.name == name).ToList(); }
+	public static bool Along(Vector3 a, Vector3 b) { return Vector3.Dot(a.normalized, b.normalized) > 0.9999f; }
 }
