@@ -124,19 +124,24 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>The nearest hit on a terrain collider of the scene, marched in steps of 0.05.</summary>
+		/// <summary>The nearest place where the ray passes from above a terrain collider of the scene to
+		/// below it, marched in steps of 0.05.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
 			var terrains = Engine.objects.Select(o => o.GetComponent<TerrainCollider>()).Where(c => c != null).ToList();
+			var above = new bool[terrains.Count];
 			for (float t = 0; terrains.Count > 0 && t <= distance; t += 0.05f)
 			{
 				var p = origin + direction * t;
-				foreach (var c in terrains)
+				for (var i = 0; i < terrains.Count; i++)
 				{
+					var c = terrains[i];
 					var at = c.transform.position;
 					var height = at.y + c.terrainData.Height(p.x - at.x, p.z - at.z);
-					if (p.y <= height)
+					if (!(p.y <= height))
+						above[i] = true;
+					else if (above[i])
 					{
 						hitInfo.point = new Vector3(p.x, height, p.z);
 						hitInfo.collider = c;

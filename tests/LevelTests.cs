@@ -111,12 +111,14 @@ public class LevelTests
 	[Theory]
 	[InlineData("", "load Main")]
 	[InlineData("s 1.5", "load Mid")]
-	public void AFallBelowMinus50FadesOutAndReloadsOrAfterTheGateLoadsMid(string walk, string load)
+	public void AFallBelowMinus50FadesOutOnceAndReloadsOrAfterTheGateLoadsMid(string walk, string load)
 	{
 		var master = Play.Level("Main");
 		Host.Play(walk);
 		master.player.transform.position = new Vector3(0, -51, 0);
-		Host.Play("1.2");
+		Host.Play("0.5");
+		Assert.InRange(master.fadeMaterial.GetFloat("_Alpha"), 0.4f, 0.6f);
+		Host.Play("0.7");
 		Assert.Equal(new[] { load }, Engine.events.Where(e => e.StartsWith("load")));
 	}
 }
