@@ -113,7 +113,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public void StartCoroutine(IEnumerator routine) { Engine.Run(this, routine); }
+		public void StartCoroutine(IEnumerator routine) { Engine.Run(routine); }
 	}
 
 	/// <summary>Position and rotation, local to the parent; scale is not modelled.</summary>
@@ -233,7 +233,7 @@ namespace UnityEngine
 			Send(b, "Awake");
 		}
 
-		internal static void Run(MonoBehaviour owner, IEnumerator body)
+		internal static void Run(IEnumerator body)
 		{
 			var r = new Routine { body = body };
 			routines.Add(r);
