@@ -207,9 +207,9 @@ namespace UnityEngine
 			frame++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			foreach (var b in Behaviours().Where(b => !b.awoken))
+			foreach (var b in All<MonoBehaviour>().Where(b => !b.awoken))
 				Awake(b);
-			foreach (var b in Behaviours().Where(b => b.enabled && !b.started))
+			foreach (var b in All<MonoBehaviour>().Where(b => b.enabled && !b.started))
 			{
 				b.started = true;
 				Send(b, "Start");
@@ -220,7 +220,7 @@ namespace UnityEngine
 				if (r.frame < frame && Time.time >= r.time)
 					Resume(r);
 			Each("LateUpdate");
-			foreach (var b in Behaviours().Where(b => b.enabled && b.started && b.camera && b.camera.enabled))
+			foreach (var b in All<MonoBehaviour>().Where(b => b.enabled && b.started && b.camera && b.camera.enabled))
 				Send(b, "OnPreRender");
 			Input.last = new HashSet<string>(Input.held);
 			if (pendingLevel != null)
@@ -249,11 +249,12 @@ namespace UnityEngine
 				r.time = r.body.Current is WaitForSeconds ? Time.time + ((WaitForSeconds)r.body.Current).seconds : 0;
 		}
 
-		static List<MonoBehaviour> Behaviours() { return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList(); }
+		/// <summary>Every component of type T on the objects of the scene.</summary>
+		internal static List<T> All<T>() { return objects.SelectMany(o => o.components.OfType<T>()).ToList(); }
 
 		static void Each(string message)
 		{
-			foreach (var b in Behaviours().Where(b => b.enabled && b.started))
+			foreach (var b in All<MonoBehaviour>().Where(b => b.enabled && b.started))
 				Send(b, message);
 		}
 
@@ -271,8 +272,8 @@ namespace UnityEngine
 		/// MonoBehaviour on the box's object, disabled ones included.</summary>
 		static void Triggers()
 		{
-			var controllers = objects.Select(o => o.GetComponent<CharacterController>()).Where(c => c != null).ToList();
-			foreach (var box in objects.Select(o => o.GetComponent<BoxCollider>()).Where(c => c != null && c.isTrigger).ToList())
+			var controllers = All<CharacterController>();
+			foreach (var box in All<BoxCollider>().Where(c => c.isTrigger))
 				foreach (var controller in controllers)
 				{
 					var d = controller.transform.position - box.transform.position;

@@ -18,7 +18,7 @@ namespace UnityEngine
 		/// <summary>The first enabled Camera on an object tagged "MainCamera".</summary>
 		public static Camera main
 		{
-			get { return Engine.objects.Where(o => o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
+			get { return Engine.All<Camera>().FirstOrDefault(c => c.tag == "MainCamera" && c.enabled); }
 		}
 	}
 
@@ -129,7 +129,7 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
-			var terrains = Engine.objects.Select(o => o.GetComponent<TerrainCollider>()).Where(c => c != null).ToList();
+			var terrains = Engine.All<TerrainCollider>();
 			var above = new bool[terrains.Count];
 			for (float t = 0; terrains.Count > 0 && t <= distance; t += 0.05f)
 			{
