@@ -26,7 +26,7 @@ public class CreatorScriptx : MonoBehaviour {
 	void Start () 
 	{
 		// Lowers the terrain so heights below the used band sit underground.
-		yOffset = usedPercentage - terrainHeight;
+		yOffset = terrainHeight*usedPercentage/100 - terrainHeight;
 		
 		terrainNoise = new float[terrainRes,terrainRes];
 		terrainCentre.x = terrainRes/2;

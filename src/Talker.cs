@@ -24,6 +24,7 @@ public class Talker : MonoBehaviour {
 	
 	public void Talk()
 	{
+		StopAllCoroutines();
 		StartCoroutine(TalkC());
 	}
 	private IEnumerator TalkC()

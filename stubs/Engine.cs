@@ -113,7 +113,8 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public void StartCoroutine(IEnumerator routine) { Engine.Run(routine); }
+		public void StartCoroutine(IEnumerator routine) { Engine.Run(this, routine); }
+		public void StopAllCoroutines() { Engine.Stop(this); }
 	}
 
 	/// <summary>Position and rotation, local to the parent; scale is not modelled.</summary>
@@ -166,7 +167,7 @@ namespace UnityEngine
 	/// <summary>Host side: the running scene and its frame.</summary>
 	public static class Engine
 	{
-		class Routine { public IEnumerator body; public int frame; public float time; }
+		class Routine { public MonoBehaviour owner; public IEnumerator body; public int frame; public float time; }
 
 		public static List<GameObject> objects = new List<GameObject>();
 		/// <summary>Level loads, sounds, screenshots and quits, in order; the host reads and clears it.</summary>
@@ -217,7 +218,7 @@ namespace UnityEngine
 			Triggers();
 			Each("Update");
 			foreach (var r in routines.ToList())
-				if (r.frame < frame && Time.time >= r.time)
+				if (r.frame < frame && Time.time >= r.time && routines.Contains(r))
 					Resume(r);
 			Each("LateUpdate");
 			foreach (var b in All<MonoBehaviour>().Where(b => b.enabled && b.started && b.camera && b.camera.enabled))
@@ -233,12 +234,14 @@ namespace UnityEngine
 			Send(b, "Awake");
 		}
 
-		internal static void Run(IEnumerator body)
+		internal static void Run(MonoBehaviour owner, IEnumerator body)
 		{
-			var r = new Routine { body = body };
+			var r = new Routine { owner = owner, body = body };
 			routines.Add(r);
 			Resume(r);
 		}
+
+		internal static void Stop(MonoBehaviour owner) { routines.RemoveAll(r => r.owner == owner); }
 
 		static void Resume(Routine r)
 		{

@@ -106,6 +106,8 @@ public class LevelTests
 		Host.Play("3");
 		Assert.True(master.cMotor.grounded);
 		Assert.InRange(master.player.transform.position.y, 1, 41);
+		Play.Level("End", m => Play.Find<CreatorScriptx>().terrainHeight = 50);
+		Assert.Equal(-30, Play.Find<Terrain>().transform.position.y, 3);
 	}
 
 	[Theory]

@@ -49,6 +49,20 @@ public class MonsterTests
 	}
 
 	[Fact]
+	public void ANewTalkRoundEndsTheLastRoundsBabble()
+	{
+		Play.Level("Main", m => Play.Find<Talker>().minWait = Play.Find<Talker>().maxWait = 0.5f);
+		Host.Play("w 0.6");
+		Host.Play("");
+		Host.Play("click");
+		Host.Play("0.6");
+		Host.Play("click");
+		Engine.events.Clear();
+		Host.Play("0.5");
+		Assert.Single(Engine.events, e => e.StartsWith("sound babble"));
+	}
+
+	[Fact]
 	public void MonsterBodiesTurnToThePlayerAndHeadsTiltToo()
 	{
 		Play.Level("Main");
