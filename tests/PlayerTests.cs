@@ -38,11 +38,12 @@ public class PlayerTests
 	{
 		var master = Play.Level("Main");
 		var movement = master.cMotor.movement;
+		System.Func<IEnumerable<double>> speeds = () => new[] { movement.maxForwardSpeed, movement.maxSidewaysSpeed, movement.maxBackwardsSpeed }.Select(s => System.Math.Round(s, 3));
 		Host.Play("shift");
-		Assert.Equal(new[] { 12, 9, 9.6 }, new[] { movement.maxForwardSpeed, movement.maxSidewaysSpeed, movement.maxBackwardsSpeed }.Select(s => System.Math.Round(s, 3)));
+		Assert.Equal(new[] { 12, 9, 9.6 }, speeds());
 		Assert.Equal(12, master.bob.bobbingSpeed);
 		Host.Play("");
-		Assert.Equal(new[] { 6, 4.5, 4.8 }, new[] { movement.maxForwardSpeed, movement.maxSidewaysSpeed, movement.maxBackwardsSpeed }.Select(s => System.Math.Round(s, 3)));
+		Assert.Equal(new[] { 6, 4.5, 4.8 }, speeds());
 		Assert.Equal(8, master.bob.bobbingSpeed);
 		Screen.lockCursor = false;
 		Screen.showCursor = true;
