@@ -11,6 +11,6 @@ public class SkyCam : MonoBehaviour {
 	/// LateUpdate runs after the main camera has turned this frame, so the sky view matches it.
 	/// </summary>
 	void LateUpdate () {
-		transform.rotation = Camera.main.transform.rotation;;
+		transform.rotation = Camera.main.transform.rotation;
 	}
 }
